@@ -1,0 +1,16 @@
+/*
+ * Event data giving the type and amount of a reward.
+ */
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class Reward : EventArgs
+    {
+        public Reward() { }
+
+        public string Type { get; set; }
+
+        public double Amount { get; set; }
+    }
+}
