@@ -1,0 +1,35 @@
+// Stand-in for the ad SDK's interstitial and request types. There is no network: a loaded ad is
+// ready at once, and showing one writes a line naming its unit id.
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class InterstitialAd
+    {
+        private readonly string adUnitId;
+        private bool loaded;
+
+        public InterstitialAd(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request) => loaded = true;
+
+        public bool IsLoaded() => loaded;
+
+        public void Show() => Debug.Log("Interstitial ad " + adUnitId + " shown");
+
+        public void Destroy() => loaded = false;
+    }
+
+    public class CustomNativeTemplateAd { }
+}
