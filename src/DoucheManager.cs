@@ -157,9 +157,7 @@ public class DoucheManager : MonoBehaviour
             {
                 sayTimer = 0;
                 nextSay = Random.Range(60f, 300f);
-                // Random.Range with ints excludes the max, so the last clip in randomSay is never
-                // picked.
-                audioSource.PlayOneShot(randomSay[Random.Range(0, randomSay.Length - 1)]);
+                audioSource.PlayOneShot(randomSay[Random.Range(0, randomSay.Length)]);
 
                 GetComponent<Animator>().Play("DoucheMouthSpeak", 2);
             }
@@ -208,11 +206,9 @@ public class DoucheManager : MonoBehaviour
         currentHairIndex = index;
         if (currentHairIndex < 0)
         {
-            // Wraps from below to the last index; with the n-1 mapping the last child is never
-            // shown.
-            currentHairIndex = hairContainer.transform.childCount - 1;
+            currentHairIndex = hairContainer.transform.childCount;
         }
-        if (currentHairIndex >= hairContainer.transform.childCount)
+        if (currentHairIndex > hairContainer.transform.childCount)
         {
             currentHairIndex = 0;
         }
@@ -232,9 +228,9 @@ public class DoucheManager : MonoBehaviour
         currentBeardIndex = index;
         if (currentBeardIndex < 0)
         {
-            currentBeardIndex = beardContainer.transform.childCount - 1;
+            currentBeardIndex = beardContainer.transform.childCount;
         }
-        if (currentBeardIndex >= beardContainer.transform.childCount)
+        if (currentBeardIndex > beardContainer.transform.childCount)
         {
             currentBeardIndex = 0;
         }

@@ -34,8 +34,7 @@ public class EatMenuManager : MonoBehaviour
 
     public void Restore()
     {
-        // Random.Range with ints excludes the max, so this always picks sprite 0.
-        mealImage.sprite = randomMeal[Random.Range(0, 1)];
+        mealImage.sprite = randomMeal[Random.Range(0, randomMeal.Length)];
         foodCount = 2;
         outOfFood.SetActive(false);
         food[0].SetActive(true);

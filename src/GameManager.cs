@@ -254,11 +254,14 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("MoneyTokkenRemain", moneyTokkenRemain);
     }
     /// <summary>
-    /// Overwrites the remaining amount with the full token total and saves at once.
+    /// Adds the tokens to the money, overwrites the remaining amount with the full token total and
+    /// saves at once.
     /// </summary>
     public void AddMoneyTokken(int tokken)
     {
+        money += tokken;
         moneyTokken += tokken;
+        moneyTokkenRemain = moneyTokken;
         PlayerPrefs.SetInt("MoneyTokken", moneyTokken);
         PlayerPrefs.SetInt("MoneyTokkenRemain", moneyTokken);
         PlayerPrefs.Save();

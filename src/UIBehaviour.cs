@@ -65,6 +65,7 @@ public class UIBehaviour : MonoBehaviour {
     /// </summary>
     void Awake()
     {
+        audioSource.volume = PlayerPrefs.GetFloat("AudioVolume", audioSource.volume);
         audioSource.clip = menuMusic;
         audioSource.Play();
     }
@@ -168,6 +169,7 @@ public class UIBehaviour : MonoBehaviour {
         PlayerPrefs.DeleteAll();
 
         PlayerPrefs.SetInt("MoneyTokken", previousValue);
+        PlayerPrefs.SetInt("MoneyTokkenRemain", previousValue);
         SceneManager.LoadScene("Game");
     }
 
