@@ -41,7 +41,8 @@ public class GameHost
     {
         Console.WriteLine(string.Join(" | ", Object.FindObjectsOfType<Text>()
             .Where(t => t.text != "" && t.transform.parent.gameObject.GetComponent<Button>() == null)
-            .Select(t => t.gameObject.name + ": " + t.text)));
+            .Select(t => t.gameObject.name + ": " + t.text)
+            .Concat(Object.FindObjectsOfType<Image>().Where(i => i.sprite != null).Select(i => i.gameObject.name + ": " + i.sprite.name))));
         Console.WriteLine("Buttons: " + string.Join(", ", Object.FindObjectsOfType<Button>()
             .Select(b => b.gameObject.name + (b.interactable ? "" : " (greyed)"))));
         GameManager game = Object.FindObjectOfType<GameManager>();

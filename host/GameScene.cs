@@ -211,7 +211,7 @@ public static class GameScene
         Btn(levelPanel, "CloseLevelPanel", () => levelPanel.SetActive(false));
         Btn(hud, "OpenLevelPanel", () => levelPanel.SetActive(true));
 
-        Set(gameManager, "rooms", rooms, "pauseUI", pauseUI, "daySound", Clip("Day"), "dayNumberSound", Clips("DayNumber", 14),
+        Set(gameManager, "rooms", rooms, "pauseUI", pauseUI, "daySound", Clip("DayVoice"), "dayNumberSound", Clips("DayNumber", 14),
             "eatMenuManager", eat, "outOfEnergy", outOfEnergy, "scorePic", scorePic, "scorePics", scorePics, "endOfDayLoser", lateNight,
             "notification", notification, "notificationText", notification.GetComponentInChildren<Text>(),
             "notificationString", new[] { "Time to go to work.", "Time to go to the club." });
