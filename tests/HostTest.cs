@@ -26,14 +26,18 @@ public abstract class HostTest : IDisposable
     /// <summary>
     /// A new run of the host, after the last one quit, with these values saved besides.
     /// </summary>
-    protected void Launch(params (string key, int value)[] saved)
+    protected string Launch(params (string key, int value)[] saved)
     {
+        int start = output.GetStringBuilder().Length;
         foreach ((string key, int value) in saved)
             PlayerPrefs.SetInt(key, value);
         PlayerPrefs.Save();
         admobAd.instance = null;
         host = new GameHost();
+        return output.ToString().Substring(start);
     }
+
+    protected string Printed => output.ToString();
 
     protected string Run(params string[] commands)
     {
@@ -46,10 +50,11 @@ public abstract class HostTest : IDisposable
     protected string NewGame(params string[] then) => Run(new[] { "click Play", "click GoalInfoOk", "click CloseTuto", "wait 0.1" }.Concat(then).ToArray());
 
     /// <summary>
-    /// Goes on with a saved game.
+    /// Goes on with a saved game that holds only these values.
     /// </summary>
     protected string Continue(params (string key, int value)[] saved)
     {
+        PlayerPrefs.DeleteAll();
         Launch(saved.Append(("FirstTime", 0)).ToArray());
         return Run("click Play", "click Continue", "click GoalInfoOk", "wait 0.1");
     }
