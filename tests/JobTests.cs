@@ -29,8 +29,7 @@ public class JobTests : HostTest
     [Fact]
     public void GoalInfoOkSaysTheDayOnBothLabels()
     {
-        Launch(("FirstTime", 0), ("DayCount", 3));
-        string screen = Run("click Play", "click Continue", "click GoalInfoOk", "wait 1.5");
+        string screen = Continue(("DayCount", 3)) + Run("wait 1.5");
         Assert.Contains("Game animates DayStart", screen);
         Assert.Contains("Canvas plays once DayVoice", screen);
         Assert.Contains("Canvas plays once DayNumber3", screen);
@@ -358,8 +357,7 @@ public class JobTests : HostTest
     [Fact]
     public void TheLastDayIsSaidWithoutTheDayWord()
     {
-        Launch(("FirstTime", 0), ("DayCount", 14));
-        string screen = Run("click Play", "click Continue", "click GoalInfoOk", "wait 1.5");
+        string screen = Continue(("DayCount", 14)) + Run("wait 1.5");
         Assert.Contains("Canvas plays once DayNumber14", screen);
         Assert.DoesNotContain("DayVoice", screen);
     }

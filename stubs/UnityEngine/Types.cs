@@ -169,7 +169,7 @@ namespace UnityEngine
     {
         private class State
         {
-            public string name, next;
+            public string next;
             public float length;
             public (float time, string method)[] events;
         }
@@ -179,7 +179,7 @@ namespace UnityEngine
 
         public void AddState(string name, float length, string next, params (float time, string method)[] events)
         {
-            states[name] = new State { name = name, length = length, next = next, events = events };
+            states[name] = new State { length = length, next = next, events = events };
         }
 
         public void Play(string stateName) => Play(stateName, 0);
