@@ -93,8 +93,12 @@ public class GameManager : MonoBehaviour
         lastRoom = 0;
         dayCount = PlayerPrefs.GetInt("DayCount", 1);
         money = PlayerPrefs.GetInt("Money", 50);
+        // Read before AddMoneyTokken overwrites it; a new game stores only MoneyTokken.
+        int tokkenRemain = PlayerPrefs.GetInt("MoneyTokkenRemain", PlayerPrefs.GetInt("MoneyTokken", 0));
         AddMoneyTokken(PlayerPrefs.GetInt("MoneyTokken", 0));
-        moneyTokkenRemain = PlayerPrefs.GetInt("MoneyTokkenRemain", 0);
+        moneyTokkenRemain = tokkenRemain;
+        PlayerPrefs.SetInt("MoneyTokkenRemain", moneyTokkenRemain);
+        PlayerPrefs.Save();
         // Time is stored in seconds from midnight, starting at startHour.
         time += startHour * 60 * 60;
     }
@@ -197,7 +201,7 @@ public class GameManager : MonoBehaviour
     {
         if(GetFormatTime().Hours >= hours)
         {
-            if(GetFormatTime().Minutes >= minute)
+            if(GetFormatTime().Hours > hours || GetFormatTime().Minutes >= minute)
             {
                 return true;
             }

@@ -1,7 +1,7 @@
 /*
  * Keeps one interstitial ad holder alive across scene loads. The first copy registers as the
  * static instance and loads an ad, and later copies destroy themselves. ShowInter shows a loaded
- * ad only when test is off, then immediately requests the next one.
+ * ad only when test is off, and the next one is requested when that ad is closed.
  */
 using UnityEngine;
 using GoogleMobileAds;
@@ -54,6 +54,7 @@ public class admobAd : MonoBehaviour
         }
         // Initialize an InterstitialAd.
         this.interstitial = new InterstitialAd(adUnitId);
+        this.interstitial.OnAdClosed += (sender, args) => this.RequestInterstitial();
         // Create an empty ad request.
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -77,7 +78,6 @@ public class admobAd : MonoBehaviour
         {
             print("---------Ads");
             this.interstitial.Show();
-            this.RequestInterstitial();
 
         }
     }

@@ -128,6 +128,7 @@ public class JobTests : HostTest
         Assert.DoesNotContain("Workout1", Run("wait 0.35"));
         Assert.Contains("Workout1", Run("wait 0.1"));
         Assert.Equal(1, Find<GameManager>().gameTimeMultiplicator);
+        Assert.True(Find<GameManager>().WaitForTime(12, 59));
     }
 
     [Fact]
@@ -308,7 +309,14 @@ public class JobTests : HostTest
     {
         NewGame();
         Find<GameManager>().AddMoneyTokken(100);
-        Assert.Contains("money 90 |", Run("click OpenHouseDoor", "click DriveGym", "wait 3.5", "click Workout3", "wait 1", "click BackToStreet", "wait 3.5"));
+        Assert.Contains("money 130 |", Run("click OpenHouseDoor", "click DriveGym", "wait 3.5", "click Workout1", "wait 1", "click BackToStreet", "wait 3.5"));
+        NightOut();
+        Launch();
+        Assert.Contains("money 110 |", Run("click Play", "click NewGame"));
+        Run("click GoalInfoOk", "click CloseTuto", "wait 0.1", "click OpenHouseDoor");
+        NightOut();
+        Launch();
+        Run("click Play", "click Continue", "click GoalInfoOk", "wait 0.1", "click OpenHouseDoor");
         NightOut();
         Launch();
         Assert.Contains("money 70 |", Run("click Play", "click NewGame"));

@@ -1,5 +1,6 @@
 // Stand-in for the ad SDK's interstitial and request types. There is no network: a loaded ad is
-// ready at once, and showing one writes a line naming its unit id.
+// ready at once, and showing one writes a line naming its unit id; the ad is closed at once.
+using System;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -17,6 +18,8 @@ namespace GoogleMobileAds.Api
         private readonly string adUnitId;
         private bool loaded;
 
+        public event EventHandler<EventArgs> OnAdClosed;
+
         public InterstitialAd(string adUnitId)
         {
             this.adUnitId = adUnitId;
@@ -26,7 +29,11 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
-        public void Show() => Debug.Log("Interstitial ad " + adUnitId + " shown");
+        public void Show()
+        {
+            Debug.Log("Interstitial ad " + adUnitId + " shown");
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
 
         public void Destroy() => loaded = false;
     }
