@@ -161,7 +161,7 @@ public static class GameScene
 
         Btn(rooms[10], "UpgradeCar", () =>
         {
-            if (carManager.carLevel < carManager.GetNLevel())
+            if (carManager.carLevel < carManager.GetMaxLevel())
             {
                 carManager.UpgradeCar();
                 gameManager.RemoveMoney(carPrice);

@@ -48,7 +48,7 @@ public class CarManager : MonoBehaviour
     {
         // Hides the room the car is leaving before the target is stored, because this.roomToGo
         // still names the old room here.
-        gameManager.GetRoomRoomManager(this.roomToGo).SetActiveRoomObject(false);
+        gameManager.GetRoomManager(this.roomToGo).SetActiveRoomObject(false);
         this.roomToGo = roomToGo;
         GetComponent<Animator>().Play("CarOut");
     }
@@ -59,7 +59,7 @@ public class CarManager : MonoBehaviour
     }
 
     /// <summary>
-    /// No upper bound check; callers must stop at GetNLevel or UpdateCarBody indexes past the
+    /// No upper bound check; callers must stop at GetMaxLevel or UpdateCarBody indexes past the
     /// sprite array.
     /// </summary>
     public void UpgradeCar()
@@ -76,7 +76,7 @@ public class CarManager : MonoBehaviour
     /// <summary>
     /// Highest reachable level, equal to the sprite count minus one.
     /// </summary>
-    public int GetNLevel()
+    public int GetMaxLevel()
     {
         return carBodySprite.Length - 1;
     }
@@ -94,13 +94,13 @@ public class CarManager : MonoBehaviour
 
     public void CarOutAnimFinish()
     {
-        gameManager.GetRoomRoomManager(roomToGo).SetActiveRoomObject(true);
+        gameManager.GetRoomManager(roomToGo).SetActiveRoomObject(true);
         gameManager.ChangeRoom(roomToGo);
     }
 
     public void CarInAnimFinish()
     {
-        gameManager.GetRoomRoomManager(roomToGo).SetActiveRoomObject(true);
+        gameManager.GetRoomManager(roomToGo).SetActiveRoomObject(true);
         // Returns the hero to the DouchePos object found two levels above the car.
         douche.transform.SetParent(transform.parent.parent.Find("DouchePos"), false);
         douche.GetComponent<DoucheManager>().SetLegActive(true);

@@ -100,7 +100,7 @@ public class DoucheManager : MonoBehaviour
     /// Computed on every read; the empty setters drop any value.
     /// </summary>
     public int lookLevel { get { return CalculateLookLevel(); } private set { } }
-    public int pinpedCribLevel { get { return houseManager.CaluculateHouseLevel(); } private set { } }
+    public int pinpedCribLevel { get { return houseManager.CalculateHouseLevel(); } private set { } }
     public int carLevel { get { return carManager.carLevel; } private set { } }
     public int chicksScored { get; private set; }
     public int doucheLevel { get; private set; }

@@ -10,7 +10,7 @@ public class GameManager : MonoBehaviour
     [SerializeField]
     private GameObject[] rooms;
 
-    private UIBehaviour uiBeavihour; // referecement de la UI.
+    private UIBehaviour uiBehaviour; // referecement de la UI.
     public int currentRoom { get; private set; }
     public int lastRoom { get; private set; }
 
@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour
 
     private void Awake()
     {
-        uiBeavihour = GameObject.Find("Canvas").GetComponent<UIBehaviour>();
+        uiBehaviour = GameObject.Find("Canvas").GetComponent<UIBehaviour>();
 
         audioSource = GameObject.Find("Canvas").GetComponent<AudioSource>();
         musicSource = GameObject.Find("Main Camera").GetComponent<AudioSource>();
@@ -225,15 +225,15 @@ public class GameManager : MonoBehaviour
         inClub = false;
         if(doucheManager.doucheLevel >= DoucheManager.doucheMaxLevel)
         {
-            uiBeavihour.ShowEndScreen(true);
+            uiBehaviour.ShowEndScreen(true);
         }
         else if(dayCount > 14)
         {
-            uiBeavihour.ShowEndScreen(false);
+            uiBehaviour.ShowEndScreen(false);
         }
         else
         {
-            uiBeavihour.TrigerNewDay();
+            uiBehaviour.TriggerNewDay();
         }
     }
 
@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour
     }
     #endregion
 
-    public RoomManager GetRoomRoomManager(int index)
+    public RoomManager GetRoomManager(int index)
     {
         return rooms[index].GetComponent<RoomManager>();
     }

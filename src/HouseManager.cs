@@ -34,7 +34,7 @@ public class HouseManager : MonoBehaviour
     /// <summary>
     /// Sum of the bought items' levels; all items together give DoucheManager.pinpedCribMaxLevel.
     /// </summary>
-    public int CaluculateHouseLevel()
+    public int CalculateHouseLevel()
     {
         int returnValue = 0;
         for (int i = 0; i < itemBuyed.Length; i++)

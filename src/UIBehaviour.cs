@@ -137,14 +137,14 @@ public class UIBehaviour : MonoBehaviour {
     public void GoalInfoOk()
     {
         goalInfo.SetActive(false);
-        // Plays DayStart, while TrigerNewDay plays DayEnd. Both copy the current dayCount into the
+        // Plays DayStart, while TriggerNewDay plays DayEnd. Both copy the current dayCount into the
         // two day labels.
         newDay.GetComponent<Animator>().Play("DayStart");
         dayCountText.text = gameManager.dayCount.ToString();
         newDayCountText.text = dayCountText.text;
     }
 
-    public void TrigerNewDay()
+    public void TriggerNewDay()
     {
         newDay.GetComponent<Animator>().Play("DayEnd");
         dayCountText.text = gameManager.dayCount.ToString();

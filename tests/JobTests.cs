@@ -218,7 +218,7 @@ public class JobTests : HostTest
         string screen = Run("click OpenHouseDoor", "click DriveCarDealer", "wait 3.5", "click UpgradeCar");
         Assert.Contains("Upgradable: CarBody4", screen);
         Assert.Contains("money 700 | energy 7 | mass 0 | tan 0 | look 0 | crib 0 | car 4 |", screen);
-        Assert.Equal(4, Find<CarManager>().GetNLevel());
+        Assert.Equal(4, Find<CarManager>().GetMaxLevel());
         Assert.Contains("money 700 |", Run("click UpgradeCar"));
     }
 
