@@ -122,13 +122,13 @@ public class DoucheManager : MonoBehaviour
         {
             // Each flag is read with its serialized value as the default, so never-saved items
             // keep their Inspector state.
-            shirtBuyed[i] = PlayerPrefs.GetInt("ShirtBuyed" + i, shirtBuyed[i] ? 1 : 0) == 1 ? true : false;
+            shirtBuyed[i] = PlayerPrefs.GetInt("ShirtBuyed" + i, shirtBuyed[i] ? 1 : 0) == 1;
         }
         currentShirtIndex = PlayerPrefs.GetInt("CurrentShirtIndex", currentShirtIndex);
 
         for (int i = 0; i < pantBuyed.Length; i++)
         {
-            pantBuyed[i] = PlayerPrefs.GetInt("PantBuyed" + i, pantBuyed[i] ? 1 : 0) == 1 ? true : false;
+            pantBuyed[i] = PlayerPrefs.GetInt("PantBuyed" + i, pantBuyed[i] ? 1 : 0) == 1;
         }
         currentPantIndex = PlayerPrefs.GetInt("CurrentPantIndex", currentPantIndex);
         currentHairIndex = PlayerPrefs.GetInt("CurrentHairIndex", currentHairIndex);

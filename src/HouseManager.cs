@@ -17,7 +17,7 @@ public class HouseManager : MonoBehaviour
     {
         for (int i = 0; i < itemBuyed.Length; i++)
         {
-            itemBuyed[i] = PlayerPrefs.GetInt("ItemBuyed" + i, itemBuyed[i] ? 1 : 0) == 1 ? true : false;
+            itemBuyed[i] = PlayerPrefs.GetInt("ItemBuyed" + i, itemBuyed[i] ? 1 : 0) == 1;
             itemObject[i].SetActive(itemBuyed[i]);
         }
     }

@@ -46,14 +46,12 @@ public class admobAd : MonoBehaviour
     /// </summary>
     private void RequestInterstitial()
     {
-        string adUnitId = androidKey;
-
         if (this.interstitial != null)
         {
             this.interstitial.Destroy();
         }
         // Initialize an InterstitialAd.
-        this.interstitial = new InterstitialAd(adUnitId);
+        this.interstitial = new InterstitialAd(androidKey);
         this.interstitial.OnAdClosed += (sender, args) => this.RequestInterstitial();
         // Create an empty ad request.
 
