@@ -17,7 +17,7 @@ public class DoucheLevelMAnager : MonoBehaviour
 
     private void OnEnable()
     {
-        levelText.text = doucheManager.doucheLevel + "/6";
+        levelText.text = doucheManager.doucheLevel + "/" + DoucheManager.doucheMaxLevel;
         // levelSprite needs one entry per level from 0 to 6, so seven sprites.
         levelBar.sprite = levelSprite[doucheManager.doucheLevel];
     }

@@ -80,7 +80,7 @@ public class WoorkoutManager : MonoBehaviour {
 
         // This last check wins: at mass 120 or more, only max is shown, whatever the energy or the
         // hour.
-        if (doucheManager.massLevel >= 120)
+        if (doucheManager.massLevel >= DoucheManager.massMaxLevel)
         {
             workout.SetActive(false);
             outOfEnergy.SetActive(false);
